@@ -1,0 +1,90 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.UI;
+
+public class Countdown : MonoBehaviour {
+
+    public float time;
+    float minutes;
+    float seconds;
+    float m_seconds;
+    public Text text;
+    public bool stop = true;
+
+    public void StartTimer() {
+        stop = false;
+        // Runs one tick straight away so the first text update shows the current time.
+        Update();
+        StartCoroutine(updateCoroutine());
+    }
+
+    public void StopTimer() {
+        stop = true;
+    }
+
+    public void ResetTimer() {
+        time = 0;
+        minutes = 0;
+        seconds = 0;
+        m_seconds = 0;
+        StopTimer();
+    }
+
+    // Use this for initialization
+    void Start() {
+        text = GameObject.Find("Text Timer").GetComponent<Text>();
+    }
+
+    // Update is called once per frame
+    void Update() {
+        if (stop) {
+            return;
+        }
+
+        time += Time.deltaTime;
+        // Example: time 75.25 gives 1 minute, 15 seconds and 250 ms, shown as "1:15:250".
+        minutes = Mathf.Floor(time / 60);
+        seconds = time % 60;
+        m_seconds = time * 1000;
+        m_seconds = m_seconds % 1000;
+
+        // Capped at 59 so that rounding in the format never shows 60 seconds.
+        if (seconds > 59) {
+            seconds = 59;
+        }
+
+        if (minutes < 0) {
+            stop = true;
+            minutes = 0;
+            seconds = 0;
+            m_seconds = 0;
+        }
+    }
+
+    IEnumerator updateCoroutine() {
+        while (!stop) {
+            text.text = GetTime();
+            // Waiting zero seconds resumes on the next frame, so the text refreshes every frame
+            // until the timer stops.
+            yield return new WaitForSeconds(0f);
+        }
+    }
+
+    public string GetTime() {
+        return string.Format("{0:0}:{1:00}:{2:000}", minutes, seconds, m_seconds);
+    }
+
+    public string GetTimeFromTime(float t) {
+        float _minutes = Mathf.Floor(t / 60);
+        float _seconds = t % 60;
+        float _m_seconds = t * 1000;
+        _m_seconds %= 1000;
+
+        if (_seconds > 59) {
+            _seconds = 59;
+        }
+
+        return string.Format("{0:0}:{1:00}:{2:000}", _minutes, _seconds, _m_seconds);
+    }
+
+}

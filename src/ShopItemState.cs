@@ -1,0 +1,67 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Colours this object's Image and writes to the first Text found on it or its children.
+/// </summary>
+public class ShopItemState : MonoBehaviour {
+
+	private Image image;
+
+	void Start () {
+		image = GetComponent<Image> ();
+	}
+
+	/// <summary>
+	/// Relies on image, which is set only in Start, so call it after Start has run. Items of other
+	/// types leave the button unchanged.
+	/// </summary>
+	public void SetState(ItemShop item){
+		if (item is ItemPerk) {
+			ItemPerk itemPerk = (ItemPerk)item;
+			// Equal money counts as affordable: 50 money with price 50 shows green.
+			if (itemPerk.shop.GetMoney () >= itemPerk.price) {
+				GetComponentInChildren<Text> ().text = itemPerk.price + "$";
+				image.color = Color.green;
+			} else {
+				GetComponentInChildren<Text> ().text = itemPerk.price + "$";
+				image.color = Color.red;
+			}
+		} else if (item is ItemTrail) {
+			ItemTrail itemTrail = (ItemTrail)item;
+			// Ownership is checked before money, so an owned item never shows a price.
+			if(itemTrail.inInventory){
+				if (itemTrail.isWeared) {
+					GetComponentInChildren<Text> ().text = "Weared";
+					image.color = Color.grey;
+				} else {
+					GetComponentInChildren<Text> ().text = "Wear";
+					image.color = Color.blue;
+				}
+			}else if (itemTrail.shop.GetMoney () >= itemTrail.price) {
+				GetComponentInChildren<Text> ().text = itemTrail.price + "$";
+				image.color = Color.green;
+			} else {
+				GetComponentInChildren<Text> ().text = itemTrail.price + "$";
+				image.color = Color.red;
+			}
+		} else if (item is ItemModel) {
+			ItemModel itemModel = (ItemModel)item;
+			if(itemModel.inInventory){
+				if (itemModel.isWeared) {
+					GetComponentInChildren<Text> ().text = "Weared";
+					image.color = Color.grey;
+				} else {
+					GetComponentInChildren<Text> ().text = "Wear";
+					image.color = Color.blue;
+				}
+			}else if (itemModel.shop.GetMoney () >= itemModel.price) {
+				GetComponentInChildren<Text> ().text = itemModel.price + "$";
+				image.color = Color.green;
+			} else {
+				GetComponentInChildren<Text> ().text = itemModel.price + "$";
+				image.color = Color.red;
+			}
+		}
+	}
+}

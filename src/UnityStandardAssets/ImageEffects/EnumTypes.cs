@@ -1,0 +1,40 @@
+using UnityEngine;
+
+namespace UnityStandardAssets.ImageEffects
+{
+	/// <summary>
+	/// The values are explicit because Unity serializes enum fields as these numbers. Keep each
+	/// value when adding or reordering members.
+	/// </summary>
+	public enum HDRBloomMode {
+		Auto = 0,
+		On = 1,
+		Off = 2,
+	}
+
+	public enum BloomScreenBlendMode {
+		Screen = 0,
+		Add = 1,
+	}
+
+	public enum LensflareStyle34 {
+		Ghosting = 0,
+		Anamorphic = 1,
+		Combined = 2,
+	}
+	
+	public enum TweakMode34 {
+		Basic = 0,
+		Complex = 1,
+	}
+	
+	public enum AAMode {
+		FXAA2 = 0,
+		FXAA3Console = 1,
+		FXAA1PresetA = 2,
+		FXAA1PresetB = 3,
+		NFAA = 4,
+		SSAA = 5,
+		DLAA = 6,
+	}
+}
