@@ -44,11 +44,11 @@ public class Countdown : MonoBehaviour {
         time += Time.deltaTime;
         // Example: time 75.25 gives 1 minute, 15 seconds and 250 ms, shown as "1:15:250".
         minutes = Mathf.Floor(time / 60);
-        seconds = time % 60;
+        seconds = Mathf.Floor(time % 60);
         m_seconds = time * 1000;
-        m_seconds = m_seconds % 1000;
+        m_seconds = Mathf.Floor(m_seconds % 1000);
 
-        // Capped at 59 so that rounding in the format never shows 60 seconds.
+        // Whole seconds and milliseconds, so the format never rounds up to the next second.
         if (seconds > 59) {
             seconds = 59;
         }
@@ -76,9 +76,9 @@ public class Countdown : MonoBehaviour {
 
     public string GetTimeFromTime(float t) {
         float _minutes = Mathf.Floor(t / 60);
-        float _seconds = t % 60;
+        float _seconds = Mathf.Floor(t % 60);
         float _m_seconds = t * 1000;
-        _m_seconds %= 1000;
+        _m_seconds = Mathf.Floor(_m_seconds % 1000);
 
         if (_seconds > 59) {
             _seconds = 59;
