@@ -11,10 +11,7 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-    public static readonly string[] BuildOrder = {
-        "Loading", "MainMenu", "GamemodeSelect", "LevelSelect", "Settings", "Info", "Level_1", "Level_2", "Level_3", "Level_Infinity_1"
-    };
-
+    /// <summary>The build order: 0 Loading, 1 MainMenu, then the other screens and the levels.</summary>
     public static void Register()
     {
         SceneManager.Register("Loading", () => new GameObject("Loading").AddComponent<Loading>());
