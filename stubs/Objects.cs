@@ -182,11 +182,7 @@ namespace UnityEngine
         internal int yieldedFrame;
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal readonly float seconds;
 
