@@ -43,7 +43,7 @@ namespace UnityEngine
         public static bool GetButton(string buttonName) => GetAxis(buttonName) != 0f;
     }
 
-    public enum CursorLockMode { None, Locked, Confined }
+    public enum CursorLockMode { None, Locked }
 
     public static class Cursor
     {
