@@ -158,6 +158,7 @@ public static class Scenes
         Label("TextSecondLive", Button("ButtonSecondLive", null, ButtonAdvanced.ButtonType.BUTTON_ADD_PERK_SECOND_LIVE).gameObject);
         Button("Pause", null, ButtonAdvanced.ButtonType.BUTTON_PAUSE);
         Button("Restart Level", null, ButtonAdvanced.ButtonType.BUTTON_RESTART_LEVEL);
+        Button("Main Menu", null, ButtonAdvanced.ButtonType.BUTTON_MAIN_MENU);
         if (!endless) {
             Button("Next Level", null, ButtonAdvanced.ButtonType.BUTTON_NEXT_LEVEL);
         }

@@ -91,6 +91,14 @@ public class GameTests
         Assert.Contains("open URL https://vk.com/", output);
         Assert.Contains("open URL https://www.facebook.com/", output);
         Assert.Equal("Level_Infinity_1", Scene);
+
+        // A paused level goes back to the main menu, which lets time run again.
+        Load("Level_1");
+        Run("click Pause", "frames 1");
+        Assert.Equal(0f, Time.timeScale);
+        Run("click Main Menu", "frames 2");
+        Assert.Equal("MainMenu", Scene);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
