@@ -161,6 +161,8 @@ public class GameTests
         Load("Level_1");
         Run("frames 150");
         Assert.StartsWith("0:00:", Text("Text Timer"));
+        Run("frames 2");
+        Assert.Equal("0:00:616", Text("Text Timer"));
         Run("frames 700");
         string finished = Text("Text Timer");
         Run("frames 60");
@@ -400,6 +402,7 @@ public class GameTests
         Assert.Equal("1:15:250", countdown.GetTimeFromTime(75.25f));
         Assert.Equal("0:00:750", countdown.GetTimeFromTime(0.75f));
         Assert.Equal("2:59:500", countdown.GetTimeFromTime(179.5f));
+        Assert.Equal("0:00:999", countdown.GetTimeFromTime(0.9996f));
     }
 
     [Fact]
