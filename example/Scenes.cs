@@ -196,7 +196,7 @@ public static class Scenes
         walker.stepSounds = new[] { new AudioClip { name = "Step" } };
         player.AddComponent<TrailRenderer>();
         PlayerSettings settings = player.AddComponent<PlayerSettings>();
-        foreach (FieldInfo field in typeof(PlayerSettings).GetFields().Where(f => f.Name.StartsWith("trail"))) {
+        foreach (FieldInfo field in typeof(PlayerSettings).GetFields().Where(f => f.FieldType == typeof(Material))) {
             field.SetValue(settings, new Material(field.Name));
         }
 

@@ -11,7 +11,7 @@ public class Panel : MonoBehaviour {
 	public float maxEmission;
 	public float emission;
 	public bool isTriggered;
-	public LevelController levelCOntroller;
+	public LevelController levelController;
 	// Use this for initialization
 	void Start () {
 		renderer = GetComponent<Renderer> ();
@@ -20,12 +20,12 @@ public class Panel : MonoBehaviour {
 		liveTime = maxLiveTime;
 		emission = maxEmission;
 		isTriggered = false;
-		levelCOntroller = GameObject.Find ("Level Controller").GetComponent<LevelController> ();
+		levelController = GameObject.Find ("Level Controller").GetComponent<LevelController> ();
 	}
 
 	// Update is called once per frame
 	void Update () {
-        if (levelCOntroller.isPaused)
+        if (levelController.isPaused)
         {
             return;
         }

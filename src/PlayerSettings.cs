@@ -4,7 +4,7 @@ using UnityEngine;
 /// Applies the saved trail, model and camera view to the player.
 /// </summary>
 public class PlayerSettings : MonoBehaviour {
-	public TrailRenderer trialRenderer;
+	public TrailRenderer trailRenderer;
 	public GameObject firstPersonCam;
 	public GameObject thirdPersonCam;
 	public ViewType currentViewType;
@@ -31,7 +31,7 @@ public class PlayerSettings : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		trialRenderer = GetComponent<TrailRenderer> ();
+		trailRenderer = GetComponent<TrailRenderer> ();
 		firstPersonCam = GameObject.Find ("Main Camera FPS");
 		thirdPersonCam = GameObject.Find ("Main Camera TPS");
 		playerModel = GameObject.Find ("Player Model");
@@ -65,25 +65,25 @@ public class PlayerSettings : MonoBehaviour {
 		string prefix = "TRAIL_";
 
         if (id == (prefix + "ITEM_RED")) {
-			trialRenderer.material = trailRed;
+			trailRenderer.material = trailRed;
 		} else if (id == (prefix + "ITEM_BLUE")) {
-			trialRenderer.material = trailBlue;
+			trailRenderer.material = trailBlue;
 		} else if (id == (prefix + "ITEM_GREEN")) {
-			trialRenderer.material = trailGreen;
+			trailRenderer.material = trailGreen;
 		} else if (id == (prefix + "ITEM_ORANGE")) {
-			trialRenderer.material = trailOrange;
+			trailRenderer.material = trailOrange;
 		} else if (id == (prefix + "ITEM_PINK")) {
-			trialRenderer.material = trailPink;
+			trailRenderer.material = trailPink;
 		} else if (id == (prefix + "ITEM_YELLOW")) {
-			trialRenderer.material = trailYellow;
+			trailRenderer.material = trailYellow;
 		} else if (id == (prefix + "ITEM_PURPLE")) {
-			trialRenderer.material = trailPurple;
+			trailRenderer.material = trailPurple;
 		} else if (id == (prefix + "ITEM_TUEQUOISE")) {
-			trialRenderer.material = trailTurquoise;
+			trailRenderer.material = trailTurquoise;
 		} else if (id == (prefix + "ITEM_ACID")) {
-			trialRenderer.material = trailAcid;
+			trailRenderer.material = trailAcid;
 		} else {
-			trialRenderer.material = trailNone;
+			trailRenderer.material = trailNone;
 		}
 	}
 
@@ -112,7 +112,7 @@ public class PlayerSettings : MonoBehaviour {
 			thirdPersonCam.SetActive (false);
 			// First person hides the player's own model and trail.
 			playerModel.SetActive (false);
-			trialRenderer.enabled = false;
+			trailRenderer.enabled = false;
 			break;
 
 		case ViewType.THIRD_PERSON:
@@ -121,7 +121,7 @@ public class PlayerSettings : MonoBehaviour {
 			firstPersonCam.SetActive (false);
 			thirdPersonCam.SetActive (true);
 			playerModel.SetActive (true);
-			trialRenderer.enabled = true;
+			trailRenderer.enabled = true;
 			break;
 
 		default:
@@ -130,7 +130,7 @@ public class PlayerSettings : MonoBehaviour {
 			firstPersonCam.SetActive (false);
 			thirdPersonCam.SetActive (true);
 			playerModel.SetActive (true);
-			trialRenderer.enabled = true;
+			trailRenderer.enabled = true;
 			break;
 		}
 	}
