@@ -7,12 +7,10 @@ using UnityEngine.UI;
 /// </summary>
 public class ShopController : MonoBehaviour
 {
-    /* 2 Level Money Balance */
     public int money;
     public const int startMoney = 100;
     public const string MONEY_TAG = "Player_Money";
 
-    /* 3 Shop GUI Scripting */
     public enum GUI_TYPE { SHOP_MAIN_LIST, SHOP_PERKS_LIST, SHOP_TRAILS_LIST, SHOP_MODELS_LIST }
     public GUI_TYPE currentGuiType;
     public bool isShopOpen;
@@ -33,10 +31,8 @@ public class ShopController : MonoBehaviour
         // switched off. Shop is deactivated last.
         textMoney = GameObject.Find("Text Money").GetComponent<Text>();
 
-        // 2 Level Money Balance
         money = GetMoney();
 
-        // 3 Shop GUI Scripting
         isShopOpen = false;
 
         mainList = GameObject.Find("ShopList");
@@ -56,8 +52,6 @@ public class ShopController : MonoBehaviour
 
         markDirty = true;
     }
-
-    /* 2 Level Money Balance */
 
     public int GetMoney()
     {
@@ -88,8 +82,6 @@ public class ShopController : MonoBehaviour
     {
         textMoney.text = "STORE " + GetMoney() + "$";
     }
-
-    /* 3 Shop GUI Scripting */
 
     public void Wear(ItemShop item, int i)
     {
