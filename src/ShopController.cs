@@ -137,21 +137,21 @@ public class ShopController : MonoBehaviour
         // The three perks are consumables whose count goes up by one per purchase, and the
         // on-screen count is refreshed. Any other item is an ownership flag set to 1, and buying
         // it again leaves it at 1.
-        if (item.itemID == "Slow_Motion_Perk")
+        if (item.itemID == PerksController.SLOW_MOTION_PERK)
         {
-            PlayerPrefs.SetInt("Slow_Motion_Perk", (PlayerPrefs.GetInt("Slow_Motion_Perk") + 1));
+            PlayerPrefs.SetInt(PerksController.SLOW_MOTION_PERK, (PlayerPrefs.GetInt(PerksController.SLOW_MOTION_PERK) + 1));
 
             GameObject.Find("Level Controller").GetComponent<PerksController>().UpdateScreenCount();
         }
-        else if (item.itemID == "Gravity_Perk")
+        else if (item.itemID == PerksController.GRAVITY_PERK)
         {
-            PlayerPrefs.SetInt("Gravity_Perk", (PlayerPrefs.GetInt("Gravity_Perk") + 1));
+            PlayerPrefs.SetInt(PerksController.GRAVITY_PERK, (PlayerPrefs.GetInt(PerksController.GRAVITY_PERK) + 1));
 
             GameObject.Find("Level Controller").GetComponent<PerksController>().UpdateScreenCount();
         }
-        else if (item.itemID == "Second_Live_Perk")
+        else if (item.itemID == PerksController.SECOND_LIVE_PERK)
         {
-            PlayerPrefs.SetInt("Second_Live_Perk", (PlayerPrefs.GetInt("Second_Live_Perk") + 1));
+            PlayerPrefs.SetInt(PerksController.SECOND_LIVE_PERK, (PlayerPrefs.GetInt(PerksController.SECOND_LIVE_PERK) + 1));
 
             GameObject.Find("Level Controller").GetComponent<PerksController>().UpdateScreenCount();
         }
