@@ -392,27 +392,27 @@ public class LevelBuilder : MonoBehaviour
 	{
 		// The cast applies before multiplying, so difficulties below 1 give 0 and levelFactor
 		// stays 100.
-		int difffactor = (int)GetDifficultByScore () * 100;
-		int levelFactor = 100 - difffactor;
+		int diffFactor = (int)GetDifficultByScore () * 100;
+		int levelFactor = 100 - diffFactor;
 		int probability = Random.Range (0, levelFactor);
 
 		// Example: difficulty 0.4 gives 4, so the range is 0 to 15.
-		int difffactor_SPECS = (int)(GetDifficultByScore () * 10);
-		int levelFactor_SPECS = 20 - difffactor_SPECS;
+		int diffFactor_SPECS = (int)(GetDifficultByScore () * 10);
+		int levelFactor_SPECS = 20 - diffFactor_SPECS;
 
 		int probability_specs = Random.Range (0, levelFactor_SPECS);
 
-		int test2 = Random.Range (0, 3);
+		int blockVariant = Random.Range (0, 3);
 
 		// Tiers by difficulty: below 0.2 uses the _1_2 set, below 0.5 the plain set, below 0.8
 		// mixes _1_2 sets, otherwise the _s sets.
 		if (GetDifficultByScore () * 100 < 20 && GetDifficultByScore () * 100 != 20) 
 		{
-			if (test2 == 0) 
+			if (blockVariant == 0) 
 			{
 				return block_011_1_2;
 			}
-			if (test2 == 1) 
+			if (blockVariant == 1) 
 			{
 				return block_101_1_2;
 			}
@@ -421,11 +421,11 @@ public class LevelBuilder : MonoBehaviour
 
 		if (GetDifficultByScore () * 100 < 50 && GetDifficultByScore () * 100 != 50) 
 		{
-			if (test2 == 0) 
+			if (blockVariant == 0) 
 			{
 				return block_011;
 			}
-			if (test2 == 1) 
+			if (blockVariant == 1) 
 			{
 				return block_101;
 			}
@@ -437,11 +437,11 @@ public class LevelBuilder : MonoBehaviour
 			// With probability in 0 to 99, this branch is taken about 40% of the time.
 			if (probability < 40) 
 			{
-				if (test2 == 0) 
+				if (blockVariant == 0) 
 				{
 					return block_011_1_2;
 				}
-				if (test2 == 1) 
+				if (blockVariant == 1) 
 				{
 					return block_101_1_2;
 				}
@@ -449,11 +449,11 @@ public class LevelBuilder : MonoBehaviour
 			} 
 			else 
 			{
-				if (test2 == 0) 
+				if (blockVariant == 0) 
 				{
 					return block_001_1_2;
 				}
-				if (test2 == 1) 
+				if (blockVariant == 1) 
 				{
 					return block_010_1_2;
 				}
@@ -463,22 +463,22 @@ public class LevelBuilder : MonoBehaviour
 
 		if (probability < 40) 
 		{
-			if (test2 == 0) 
+			if (blockVariant == 0) 
 			{
 				return block_011_s;
 			}
-			if (test2 == 1) 
+			if (blockVariant == 1) 
 			{
 				return block_101_s;
 			}
 			return block_110_s;
 		} 
 
-		if (test2 == 0) 
+		if (blockVariant == 0) 
 		{
 			return block_001_s;
 		}
-		if (test2 == 1) 
+		if (blockVariant == 1) 
 		{
 			return block_010_s;
 		}

@@ -26,9 +26,9 @@ public class LevelGroups : MonoBehaviour
 			{
 				// Group object names must be in the form "Group <number> <name>"; otherwise
 				// parsing or indexing throws.
-				string[] itemIndex = lvlGroups[i].gameObject.name.Split(' ');
-				int index = int.Parse(itemIndex[1]);
-				string name = itemIndex[2];
+				string[] nameParts = lvlGroups[i].gameObject.name.Split(' ');
+				int index = int.Parse(nameParts[1]);
+				string name = nameParts[2];
 
 				text.text = name.ToLower()+ " group ("+index+"/"+lvlGroups.Length+")";
 

@@ -36,17 +36,17 @@ public class Panel : MonoBehaviour {
 
 				// Emission falls linearly, e.g. maxEmission 2 and maxLiveTime 100 give 0.02 per
 				// frame; maxLiveTime must not be 0.
-				float onePercentOfEmission = maxEmission / maxLiveTime;
-				float emission = onePercentOfEmission * liveTime;
+				float emissionPerFrame = maxEmission / maxLiveTime;
+				float emission = emissionPerFrame * liveTime;
 
 				Color finalColor = color * emission;
 
 				if (renderer.materials != null) {
-					foreach (Material myVarMaterialItem in renderer.materials) {
+					foreach (Material material in renderer.materials) {
 						// Only materials that already glow are recolored, so non-emissive
 						// materials keep their look.
-						if ((myVarMaterialItem.GetColor ("_EmissionColor").r > 0f) || (myVarMaterialItem.GetColor ("_EmissionColor").g > 0f) || (myVarMaterialItem.GetColor ("_EmissionColor").b > 0f)) {
-							myVarMaterialItem.SetColor ("_EmissionColor", finalColor);
+						if ((material.GetColor ("_EmissionColor").r > 0f) || (material.GetColor ("_EmissionColor").g > 0f) || (material.GetColor ("_EmissionColor").b > 0f)) {
+							material.SetColor ("_EmissionColor", finalColor);
 						}
 					}
 				}
