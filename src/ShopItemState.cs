@@ -18,48 +18,45 @@ public class ShopItemState : MonoBehaviour {
 	/// </summary>
 	public void SetState(ItemShop item){
 		if (item is ItemPerk) {
-			ItemPerk itemPerk = (ItemPerk)item;
 			// Equal money counts as affordable: 50 money with price 50 shows green.
-			if (itemPerk.shop.GetMoney () >= itemPerk.price) {
-				GetComponentInChildren<Text> ().text = itemPerk.price + "$";
+			if (item.shop.GetMoney () >= item.price) {
+				GetComponentInChildren<Text> ().text = item.price + "$";
 				image.color = Color.green;
 			} else {
-				GetComponentInChildren<Text> ().text = itemPerk.price + "$";
+				GetComponentInChildren<Text> ().text = item.price + "$";
 				image.color = Color.red;
 			}
 		} else if (item is ItemTrail) {
-			ItemTrail itemTrail = (ItemTrail)item;
 			// Ownership is checked before money, so an owned item never shows a price.
-			if(itemTrail.inInventory){
-				if (itemTrail.isWeared) {
+			if(item.inInventory){
+				if (item.isWeared) {
 					GetComponentInChildren<Text> ().text = "Weared";
 					image.color = Color.grey;
 				} else {
 					GetComponentInChildren<Text> ().text = "Wear";
 					image.color = Color.blue;
 				}
-			}else if (itemTrail.shop.GetMoney () >= itemTrail.price) {
-				GetComponentInChildren<Text> ().text = itemTrail.price + "$";
+			}else if (item.shop.GetMoney () >= item.price) {
+				GetComponentInChildren<Text> ().text = item.price + "$";
 				image.color = Color.green;
 			} else {
-				GetComponentInChildren<Text> ().text = itemTrail.price + "$";
+				GetComponentInChildren<Text> ().text = item.price + "$";
 				image.color = Color.red;
 			}
 		} else if (item is ItemModel) {
-			ItemModel itemModel = (ItemModel)item;
-			if(itemModel.inInventory){
-				if (itemModel.isWeared) {
+			if(item.inInventory){
+				if (item.isWeared) {
 					GetComponentInChildren<Text> ().text = "Weared";
 					image.color = Color.grey;
 				} else {
 					GetComponentInChildren<Text> ().text = "Wear";
 					image.color = Color.blue;
 				}
-			}else if (itemModel.shop.GetMoney () >= itemModel.price) {
-				GetComponentInChildren<Text> ().text = itemModel.price + "$";
+			}else if (item.shop.GetMoney () >= item.price) {
+				GetComponentInChildren<Text> ().text = item.price + "$";
 				image.color = Color.green;
 			} else {
-				GetComponentInChildren<Text> ().text = itemModel.price + "$";
+				GetComponentInChildren<Text> ().text = item.price + "$";
 				image.color = Color.red;
 			}
 		}
