@@ -11,7 +11,6 @@ public class BoxData : MonoBehaviour {
     // Use this for initialization
     void Start () {
         levelBuilder = GameObject.Find("Level Constructor").GetComponent<LevelBuilder>();
-        float _difficult = levelBuilder.GetDifficultByScore();
 
         int r = Random.Range(0, colorsArr.Length);
         // Every box takes the shared color from RandomSkyBox; the random color pick above has no

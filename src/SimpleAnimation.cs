@@ -67,20 +67,15 @@ public class SimpleAnimation : MonoBehaviour {
 
         // Eases each bone a fraction of the way toward its target every frame; at 60 fps with
         // bhop_factor 1 that is about 0.083, and a higher bhop_factor makes the swing faster.
-        Quaternion fromRot = Quaternion.Lerp(head.localRotation, Quaternion.Euler(fromToH), Time.deltaTime * 5 * playerController.bhop_factor);
-        head.localRotation = fromRot;
+        head.localRotation = Quaternion.Lerp(head.localRotation, Quaternion.Euler(fromToH), Time.deltaTime * 5 * playerController.bhop_factor);
 
-        Quaternion fromRotHL = Quaternion.Lerp(handLeft.localRotation, Quaternion.Euler(fromToHL), Time.deltaTime * 5 * playerController.bhop_factor);
-        handLeft.localRotation = fromRotHL;
+        handLeft.localRotation = Quaternion.Lerp(handLeft.localRotation, Quaternion.Euler(fromToHL), Time.deltaTime * 5 * playerController.bhop_factor);
 
-        Quaternion fromRotHR = Quaternion.Lerp(handRight.localRotation, Quaternion.Euler(fromToHR), Time.deltaTime * 5 * playerController.bhop_factor);
-        handRight.localRotation = fromRotHR;
+        handRight.localRotation = Quaternion.Lerp(handRight.localRotation, Quaternion.Euler(fromToHR), Time.deltaTime * 5 * playerController.bhop_factor);
 
-        Quaternion fromRotLL = Quaternion.Lerp(legLeft.localRotation, Quaternion.Euler(fromToLL), Time.deltaTime * 5 * playerController.bhop_factor);
-        legLeft.localRotation = fromRotLL;
+        legLeft.localRotation = Quaternion.Lerp(legLeft.localRotation, Quaternion.Euler(fromToLL), Time.deltaTime * 5 * playerController.bhop_factor);
 
-        Quaternion fromRotLR = Quaternion.Lerp(legRight.localRotation, Quaternion.Euler(fromToLR), Time.deltaTime * 5 * playerController.bhop_factor);
-        legRight.localRotation = fromRotLR;
+        legRight.localRotation = Quaternion.Lerp(legRight.localRotation, Quaternion.Euler(fromToLR), Time.deltaTime * 5 * playerController.bhop_factor);
 
 
     }
