@@ -7,7 +7,7 @@ public class Countdown : MonoBehaviour {
     public float time;
     float minutes;
     float seconds;
-    float m_seconds;
+    float milliseconds;
     public Text text;
     public bool stop = true;
 
@@ -26,7 +26,7 @@ public class Countdown : MonoBehaviour {
         time = 0;
         minutes = 0;
         seconds = 0;
-        m_seconds = 0;
+        milliseconds = 0;
         StopTimer();
     }
 
@@ -45,8 +45,8 @@ public class Countdown : MonoBehaviour {
         // Example: time 75.25 gives 1 minute, 15 seconds and 250 ms, shown as "1:15:250".
         minutes = Mathf.Floor(time / 60);
         seconds = Mathf.Floor(time % 60);
-        m_seconds = time * 1000;
-        m_seconds = Mathf.Floor(m_seconds % 1000);
+        milliseconds = time * 1000;
+        milliseconds = Mathf.Floor(milliseconds % 1000);
 
         // Whole seconds and milliseconds, so the format never rounds up to the next second.
         if (seconds > 59) {
@@ -57,7 +57,7 @@ public class Countdown : MonoBehaviour {
             stop = true;
             minutes = 0;
             seconds = 0;
-            m_seconds = 0;
+            milliseconds = 0;
         }
     }
 
@@ -71,20 +71,20 @@ public class Countdown : MonoBehaviour {
     }
 
     public string GetTime() {
-        return string.Format("{0:0}:{1:00}:{2:000}", minutes, seconds, m_seconds);
+        return string.Format("{0:0}:{1:00}:{2:000}", minutes, seconds, milliseconds);
     }
 
     public string GetTimeFromTime(float t) {
         float _minutes = Mathf.Floor(t / 60);
         float _seconds = Mathf.Floor(t % 60);
-        float _m_seconds = t * 1000;
-        _m_seconds = Mathf.Floor(_m_seconds % 1000);
+        float _milliseconds = t * 1000;
+        _milliseconds = Mathf.Floor(_milliseconds % 1000);
 
         if (_seconds > 59) {
             _seconds = 59;
         }
 
-        return string.Format("{0:0}:{1:00}:{2:000}", _minutes, _seconds, _m_seconds);
+        return string.Format("{0:0}:{1:00}:{2:000}", _minutes, _seconds, _milliseconds);
     }
 
 }
